@@ -134,6 +134,99 @@ public struct GTDATA
 }
 
 
+/// <summary>
+/// The print settings. Same layout rules as GTDATA; an empty szFileName sends the job to the printer.
+/// </summary>
+[Serializable]
+[StructLayout(LayoutKind.Sequential, Pack = 1)]
+public struct GTOPTION
+{
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = GTDATA.FileNameLen)]
+	public string szFileName;
+	public int uiCopies;
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = GTDATA.JobNameLen)]
+	public string szJobName;
+	public byte byPlatenSize;
+
+	public byte byInk;
+	public bool bEcoMode;
+	public byte byQuality;
+	public byte byResolution;
+	public byte byInkVolume;
+	public byte byDoublePrint;
+	public byte byHighlight;
+	public byte byMask;
+	public byte byWhiteEnhance;
+	public byte byWhiteEnhanceNonBleed;
+
+	public bool bFastMode;
+	public bool bDivide;
+	public byte byDivideSpan;
+	public bool bPause;
+	public byte byPauseSpan;
+	public bool bMaterialBlack;
+	public bool bMultiple;
+
+	public bool bTransColor;
+	public int colorTrans;
+
+	public byte byTolerance;
+	public byte byMinWhite;
+	public byte byChoke;
+	public bool bBleedReduce;
+	public byte bySaturation;
+	public byte byBrightness;
+	public byte byContrast;
+	public int iCyanBalance;
+	public int iMagentaBalance;
+	public int iYellowBalance;
+	public int iBlackBalance;
+	[System.Xml.Serialization.XmlElement("bUniPrint")]
+	public bool bUniDirection;
+
+	/// <summary>
+	/// dummy is ignored. Like GTDATA(int), with uiCopies 1.
+	/// </summary>
+	public GTOPTION(int dummy)
+	{
+		szFileName = "";
+		uiCopies = 1;
+		szJobName = "";
+		byPlatenSize = 0;
+		byInk = 0;
+		bEcoMode = false;
+		byQuality = 1;
+		byResolution = 0;
+		byInkVolume = 0;
+		byDoublePrint = 1;
+		byHighlight = 0;
+		byMask = 0;
+		byWhiteEnhance = 0;
+		byWhiteEnhanceNonBleed = 0;
+		bFastMode = false;
+		bDivide = false;
+		byDivideSpan = 0;
+		bPause = false;
+		byPauseSpan = 0;
+		bMaterialBlack = false;
+		bMultiple = false;
+		bTransColor = false;
+		colorTrans = 0;
+		byTolerance = 0;
+		byMinWhite = 0;
+		byChoke = 0;
+		bBleedReduce = true;
+		bySaturation = 0;
+		byBrightness = 0;
+		byContrast = 0;
+		iCyanBalance = 0;
+		iMagentaBalance = 0;
+		iYellowBalance = 0;
+		iBlackBalance = 0;
+		bUniDirection = false;
+	}
+}
+
 internal class GTApi
 {
 	public delegate bool EnumDelegate([In][MarshalAs(UnmanagedType.LPTStr)] string szItem);

@@ -226,5 +226,27 @@ namespace CmdCommon
             }
             return MapToStruct(map, ref obj);
         }
+
+        /// <summary>
+        /// Sets each public non-constant field that the map names, converted to the field's type.
+        /// Returns false, leaving obj untouched, when a value does not convert.
+        /// </summary>
+        public static bool MapToStruct<T>(Map map, ref T obj)
+        {
+            object boxed = obj;
+            try
+            {
+                foreach (var f in typeof(T).GetFields().Where(f => !f.IsLiteral && map.ContainsKey(f.Name)))
+                {
+                    f.SetValue(boxed, Convert.ChangeType(map[f.Name], f.FieldType));
+                }
+            }
+            catch
+            {
+                return false;
+            }
+            obj = (T)boxed;
+            return true;
+        }
     }
 }

@@ -1,4 +1,4 @@
-using CmdCommon.Json;
+using static CmdCommon.Json;
 using System.Drawing;
 
 namespace GTX300CMD
