@@ -35,6 +35,9 @@ namespace GTX300CMD.Tests
             using (var png = new Bitmap(In("d.png")))
                 Assert.Equal(new Size(20, 40), png.Size);
 
+            Data("w.arx3", 2, 1, "-W", "1");
+            Assert.Equal(800, Extract(In("w.arx3")).uiInkWhite);
+
             // One inch wide, ten high: 6000 dots, so 30 + 6000 / 20 seconds, twice for ink 2.
             Data("s.arx3", 2, 1, "-S", "02542540");
             Assert.Equal(0, Run("printtime", "-A", In("s.arx3"), "-T", In("s.txt")));

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using Xunit;
 
 namespace GTX300CMD.Tests
@@ -10,11 +9,6 @@ namespace GTX300CMD.Tests
     /// </summary>
     public class PrinterTests : ProgramTest
     {
-        // The native side reads the process environment, which Environment.SetEnvironmentVariable
-        // leaves alone on Linux.
-        [DllImport("libc")]
-        private static extern int setenv(string name, string value, int overwrite);
-
         public PrinterTests() => setenv("GTX300_PRINTERS", root, 1);
 
         private string[] Status(string part = "-S")

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.InteropServices;
 using Xunit;
 
 namespace GTX300CMD.Tests
@@ -19,6 +20,14 @@ namespace GTX300CMD.Tests
         protected readonly string dir;
 
         protected ProgramTest() => dir = Path.GetRelativePath(Directory.GetCurrentDirectory(), root);
+
+        // The native side reads the process environment, which Environment.SetEnvironmentVariable
+        // leaves alone on Linux. Set once before any test runs, a test's own setenv later only
+        // replaces the value.
+        [DllImport("libc")]
+        protected static extern int setenv(string name, string value, int overwrite);
+
+        static ProgramTest() => setenv("GTX300_PRINTERS", Path.GetTempPath(), 1);
 
         protected string In(string name) => Path.Combine(dir, name);
 
