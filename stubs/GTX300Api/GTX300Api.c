@@ -603,7 +603,7 @@ static int print_start(PRINTER *pr, int times)
 int GTX300ControlPrinter(const uint16_t *printer, int type, int param1, int param2)
 {
     static const char *texts[] = { "circulation", "auto cleaning", "print disable", "print enable",
-                                   "menu lock", "menu unlock", "print start", "flush" };
+                                   "menu lock", "menu unlock", NULL, "flush" };
     char *name = utf8(printer), path[4200];
     PRINTER pr;
     JOB *jobs;

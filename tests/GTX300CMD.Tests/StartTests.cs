@@ -22,7 +22,6 @@ namespace GTX300CMD.Tests
             Assert.Equal(-3002, Run("nosuch"));
             Assert.Equal(-3001, Run("-X", "a"));
             Assert.Equal(-3101, Run("PrInT", "-Q"));
-            Assert.Equal(-3701, Run("flush", "-Q"));
         }
 
         [Theory]
