@@ -425,20 +425,25 @@ internal class GTApi
 		rcImage.Width += (rcImage.X - 1);
 		rcImage.Height += (rcImage.Y - 1);
 
+		IntPtr hBitmap = IntPtr.Zero;
 		try
 		{
 			// GetHbitmap creates a new GDI bitmap owned here, which DeleteObject must free after
-			// printing.
-			IntPtr hBitmap = bitmap.GetHbitmap();
+			// printing, whether or not the print call throws.
+			hBitmap = bitmap.GetHbitmap();
 
 			int iRet = GTApi._PrintBitmap(szPrinter, Option, rcImage, hBitmap);
-			GTApi.DeleteObject(hBitmap);
 			return iRet;
 		}
 		catch
 		{
 			// Any exception, including a failure to create the GDI bitmap, becomes -1999.
 			return -1999;
+		}
+		finally
+		{
+			if (hBitmap != IntPtr.Zero)
+				GTApi.DeleteObject(hBitmap);
 		}
 	}
 

@@ -90,12 +90,9 @@ namespace CmdCommon
                 // goes back to a Bitmap.
                 mimg.Strip();
 
-                using (MemoryStream ms = new MemoryStream(mimg.ToByteArray()))
-                {
-                    // The caller's reference now points to a new Bitmap built from the converted
-                    // bytes.
-                    bmp = new Bitmap(ms);
-                }
+                // The caller's reference now points to a new Bitmap built from the converted
+                // bytes. GDI+ reads from the stream for the bitmap's lifetime, so it stays open.
+                bmp = new Bitmap(new MemoryStream(mimg.ToByteArray()));
             }
             return 0;
         }

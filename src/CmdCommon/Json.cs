@@ -126,9 +126,13 @@ namespace CmdCommon
             return "{" + string.Join(",", items) + "}";
         }
 
+        /// <summary>
+        /// Each backslash escape is read once, so the backslash that \\ gives back does not
+        /// start another escape.
+        /// </summary>
         static string Unescape(string str)
         {
-            return str
+            return System.Text.RegularExpressions.Regex.Replace(str, @"\\.", m => m.Value
                 .Replace("\\\\", "\\")
                 .Replace("\\\"", "\"")
                 .Replace("\\/", "/")
@@ -136,7 +140,7 @@ namespace CmdCommon
                 .Replace("\\f", "\f")
                 .Replace("\\n", "\n")
                 .Replace("\\r", "\r")
-                .Replace("\\t", "\t");
+                .Replace("\\t", "\t"));
         }
         /// <summary>
         /// Expects one "key":value fragment; fails when it does not start with a quote or has no
@@ -153,11 +157,11 @@ namespace CmdCommon
             }
             key = item.Substring(1, pos - 1);
             var strVal = item.Substring(pos + 2);
-            // A value quoted at both ends is taken as a string, but its escapes are left in place;
-            // only unquoted non-integer values go through Unescape.
+            // A value quoted at both ends is taken as a string; it and unquoted non-integer values
+            // go through Unescape.
             if (strVal[0] == '\"' && strVal[strVal.Length - 1] == '\"')
             {
-                val = strVal.Substring(1, strVal.Length - 2);
+                val = Unescape(strVal.Substring(1, strVal.Length - 2));
             }
             else if (strVal.ToLower() == "true")
             {

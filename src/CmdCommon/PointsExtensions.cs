@@ -34,17 +34,17 @@ namespace CmdCommon
 		}
 
 		/// <summary>
-		/// Rounds away from zero so the integer rectangle always covers the float one, for example
-		/// -1.2 gives -2 and 1.2 gives 2.
+		/// Rounds away from zero, for example -1.2 gives -2 and 1.2 gives 2.
 		/// </summary>
 		private static int Spread(this float num) => num < 0f ? (int)Math.Floor(num) : (int)Math.Ceiling(num);
 		private static int Spread(this double num) => num < 0.0 ? (int)Math.Floor(num) : (int)Math.Ceiling(num);
 
 		public static Rectangle Spread(this RectangleF rect)
 		{
-			int left = rect.Left.Spread();
+			// Left and top round down, so a fraction such as 1.2 gives 1 and stays covered.
+			int left = (int)Math.Floor(rect.Left);
 			int right = rect.Right.Spread();
-			int top = rect.Top.Spread();
+			int top = (int)Math.Floor(rect.Top);
 			int bottom = rect.Bottom.Spread();
 
 			return new Rectangle(left, top, right - left, bottom - top);

@@ -8,8 +8,7 @@ namespace CmdCommon
     class Utility
     {
         /// <summary>
-        /// On any failure the init value is returned. The reader is not closed when Deserialize
-        /// throws.
+        /// On any failure the init value is returned.
         /// </summary>
         public static TYPE LoadXML<TYPE>(string file, TYPE init)
         {
@@ -17,7 +16,7 @@ namespace CmdCommon
             try
             {
                 var Serializer = new XmlSerializer(typeof(TYPE));
-                var Reader = new StreamReader(file, new UTF8Encoding(false));
+                using var Reader = new StreamReader(file, new UTF8Encoding(false));
                 result = (TYPE)Serializer.Deserialize(Reader);
                 Reader.Close();
             }
@@ -31,7 +30,7 @@ namespace CmdCommon
             try
             {
                 var Serializer = new XmlSerializer(typeof(TYPE));
-                var Reader = new StreamReader(file, new UTF8Encoding(false));
+                using var Reader = new StreamReader(file, new UTF8Encoding(false));
                 value = (TYPE)Serializer.Deserialize(Reader);
                 Reader.Close();
                 result = true;
@@ -47,7 +46,7 @@ namespace CmdCommon
             {
                 var Serializer = new XmlSerializer(typeof(TYPE));
                 // Overwrites the file, using UTF-8 without a byte order mark.
-                var Writer = new StreamWriter(file, false, new UTF8Encoding(false));
+                using var Writer = new StreamWriter(file, false, new UTF8Encoding(false));
                 Serializer.Serialize(Writer, value);
                 Writer.Close();
                 result = true;

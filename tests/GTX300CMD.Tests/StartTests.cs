@@ -1,3 +1,4 @@
+using CmdCommon;
 using System.IO;
 using Xunit;
 
@@ -22,6 +23,13 @@ namespace GTX300CMD.Tests
             Assert.Equal(-3002, Run("nosuch"));
             Assert.Equal(-3001, Run("-X", "a"));
             Assert.Equal(-3101, Run("PrInT", "-Q"));
+        }
+
+        [Fact]
+        public void JsonGivesBackTheStringsItWrote()
+        {
+            var map = new Json.Map { { "szFileName", @"C:\temp\new/a.png" } };
+            Assert.Equal(map["szFileName"], Json.JsonToMap(Json.MapToJson(map))["szFileName"]);
         }
 
         [Theory]
