@@ -432,8 +432,7 @@ internal class GTApi
 			// printing, whether or not the print call throws.
 			hBitmap = bitmap.GetHbitmap();
 
-			int iRet = GTApi._PrintBitmap(szPrinter, Option, rcImage, hBitmap);
-			return iRet;
+			return GTApi._PrintBitmap(szPrinter, Option, rcImage, hBitmap);
 		}
 		catch
 		{
