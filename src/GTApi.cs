@@ -263,10 +263,10 @@ internal class GTApi
 	public static extern int CheckOption(GTOPTION Option);
 
 	[DllImport("GTX300Api.dll", CharSet = CharSet.Unicode, EntryPoint = "GTX300CalcOptionJson")]
-	public static extern int CalcOptionJson([In][MarshalAs(UnmanagedType.LPWStr)] String szOption, ref int nPrintTime, ref int nWhitness);
+	public static extern int CalcOptionJson([In][MarshalAs(UnmanagedType.LPWStr)] String szOption, ref int nPrintTime, ref int nWhiteness);
 
 	[DllImport("GTX300Api.dll", EntryPoint = "GTX300CalcOption")]
-	public static extern int CalcOption(GTOPTION Option, ref int nPrintTime, ref int nWhitness);
+	public static extern int CalcOption(GTOPTION Option, ref int nPrintTime, ref int nWhiteness);
 
 	[DllImport("GTX300Api.dll", CharSet = CharSet.Unicode, EntryPoint = "GTX300OpenPrinterJson")]
 	public static extern int OpenPrinterJson(ref IntPtr hHandle, [In][MarshalAs(UnmanagedType.LPWStr)] string szPrinter, [In][MarshalAs(UnmanagedType.LPWStr)] string szOption);
@@ -367,7 +367,7 @@ internal class GTApi
 	public static extern int ResetPlatenAdjust([In][MarshalAs(UnmanagedType.LPWStr)] string szPrinter);
 
 	[DllImport("GTX300Api.dll", CharSet = CharSet.Unicode, EntryPoint = "GTX300PlatenAdjust")]
-	public static extern int PlatenAdjust([In][MarshalAs(UnmanagedType.LPWStr)] string szPrinter, int nForword, int nReverse);
+	public static extern int PlatenAdjust([In][MarshalAs(UnmanagedType.LPWStr)] string szPrinter, int nForward, int nReverse);
 
 	[DllImport("GTX300Api.dll", CharSet = CharSet.Unicode, EntryPoint = "GTX300PlatenAdjust2")]
 	public static extern int PlatenAdjust2([In][MarshalAs(UnmanagedType.LPWStr)] string szPrinter, int n1, int n2, int n3, int n4);

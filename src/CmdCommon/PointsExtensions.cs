@@ -53,7 +53,7 @@ namespace CmdCommon
 		/// <summary>
 		/// Gives the bounding box of the points. An empty array makes Min throw.
 		/// </summary>
-		public static RectangleF RectangeF(this PointF[] pts)
+		public static RectangleF RectangleF(this PointF[] pts)
 		{
 			float left = pts.Select(pt => pt.X).Min();
 			float right = pts.Select(pt => pt.X).Max();

@@ -100,14 +100,14 @@ namespace CmdCommon
         /// 指定したstring型がInt型に変換できるかどうかを判定する
         /// </summary>
         /// <param name="str">判定対象<see cref="string"/>。</param>
-        /// <param name="nim">判定範囲の下限。inclusive範囲。</param>
+        /// <param name="min">判定範囲の下限。inclusive範囲。</param>
         /// <param name="max">判定範囲の上限。inclusive範囲。</param>
         /// <returns>指定した対象文字がInt型に変換できかつ範囲に合致すると判定された場合<see cref="true"/>を返し、それ以外は<see cref="false"/>を返す。</returns>
-        public static bool IsIntegerInRange(this string str, int nim, int max)
+        public static bool IsIntegerInRange(this string str, int min, int max)
         {
             if (!str.IsInteger()) return false;
             var tmpInt = Convert.ToInt32(str);
-            return (nim <= tmpInt && tmpInt <= max);
+            return (min <= tmpInt && tmpInt <= max);
         }
 
         /// <summary>

@@ -90,7 +90,7 @@ namespace CmdCommon.Command
             if (args["D"].IsExist())
             {
                 var angle = args["D"].ToInteger();
-                var turned = rect.RotatesAtCenter(angle * Math.PI / 180).RectangeF();
+                var turned = rect.RotatesAtCenter(angle * Math.PI / 180).RectangleF();
                 rectangle = turned.Spread();
                 // The turned image keeps the image's pixels per dot.
                 var pixels = image.Width / rect.Width;
