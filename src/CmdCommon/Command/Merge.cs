@@ -23,14 +23,14 @@ namespace CmdCommon.Command
 
         public override int Execute()
         {
-            var gtmfPath = args["I"].ToFilePath();
-            var gtdataPath = args["A"].ToFilePath();
-            // When W is missing the white point is 0.
-            var whitePoint = args["W"].IsNullOrEmpty()
+            var firstPath = args["I"].ToFilePath();
+            var secondPath = args["A"].ToFilePath();
+            // When W is missing the wait is 0.
+            var wait = args["W"].IsNullOrEmpty()
                                 ? 0
                                 : args["W"].ToInteger();
             var savePath = args["O"].ToFilePath();
-            var ret = GTApi.StackData(gtmfPath, gtdataPath, whitePoint, savePath);
+            var ret = GTApi.StackData(firstPath, secondPath, wait, savePath);
             if (ret < 0)
             {
                 return ret;

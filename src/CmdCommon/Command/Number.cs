@@ -36,13 +36,13 @@ namespace CmdCommon.Command
         public override int Execute()
         {
             var printer_name = args["P"];
-            var dataPath = args["D"].ToEmptyOrFilePath();
-            var seetPath = args["S"].ToEmptyOrFilePath();
-            var mfPath = args["M"].ToEmptyOrFilePath();
+            var digitPath = args["D"].ToEmptyOrFilePath();
+            var serialPath = args["S"].ToEmptyOrFilePath();
+            var macPath = args["M"].ToEmptyOrFilePath();
             return GTApi.GetNumber(printer_name,
-                                   dataPath,
-                                   seetPath,
-                                   mfPath);
+                                   digitPath,
+                                   serialPath,
+                                   macPath);
         }
     }
 }

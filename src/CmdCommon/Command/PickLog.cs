@@ -24,16 +24,16 @@ namespace CmdCommon.Command
         public override int Execute()
         {
             var logPath = args["L"].ToFilePath();
-            var mmcLPath = args["P"].ToFilePath();
-            var osdLPath = args["O"].ToFilePath();
-            var mmchLPath = args["M"].ToFilePath();
+            var printPath = args["P"].ToFilePath();
+            var operationPath = args["O"].ToFilePath();
+            var maintenancePath = args["M"].ToFilePath();
             // A missing or empty start or end time becomes 0 on the 2000-based scale.
             var startTime = args["S"].ToGTTime();
             var endTime = args["E"].ToGTTime();
             var ret = GTApi.PickLog(logPath,
-                                    mmcLPath,
-                                    osdLPath,
-                                    mmchLPath,
+                                    printPath,
+                                    operationPath,
+                                    maintenancePath,
                                     startTime,
                                     endTime);
             return ret;
