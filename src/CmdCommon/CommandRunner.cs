@@ -20,7 +20,7 @@ namespace CmdCommon
             // With no command name, an empty command line succeeds with 0. Switches without a name
             // give -3001.
             if (iRc >= 0 && this.args[""].IsNullOrEmpty())
-                return this.args.AllowKeys("") ? 0 : -3001;
+                return this.args.AllowKeys("") ? 0 : (int)ErrorCode.INVALID_COMMAND;
 
             if (iRc >= 0)
                 iRc = this.CreateCommand();
@@ -44,7 +44,7 @@ namespace CmdCommon
                 return 0;
 
             // An unknown command name gives -3002.
-            return -3002;
+            return (int)ErrorCode.UNKNOWN_COMMAND;
         }
 
         private Arguments args;

@@ -53,18 +53,18 @@ namespace CmdCommon
 
             ConvICCSettings iccSettings = new ConvICCSettings();
             if (!Utility.LoadXML(settingsFile, ref iccSettings))
-                return -3120;
+                return (int)ErrorCode.PRINT_C_LOADXML_FAILED;
             // Both profile paths are required. An empty one gives -3128 before any file check.
             if (iccSettings.srcICCProf.IsEmpty() || iccSettings.dstICCProf.IsEmpty())
-                return -3128;
+                return (int)ErrorCode.PRINT_C_ICC_MISSING;
             if (!iccSettings.srcICCProf.IsEmpty() && !iccSettings.srcICCProf.IsFileExist())
-                return -3122;
+                return (int)ErrorCode.PRINT_C_INICC_MISSING;
             if (!iccSettings.dstICCProf.IsEmpty() && !iccSettings.dstICCProf.IsFileExist())
-                return -3125;
+                return (int)ErrorCode.PRINT_C_OUTICC_MISSING;
             // The intent comes from XML as a plain int and must name a RenderingIntent member,
             // otherwise -3129.
             if (!System.Enum.IsDefined(typeof(ImageMagick.RenderingIntent), iccSettings.renderingIntent))
-                return -3129;
+                return (int)ErrorCode.PRINT_C_RENDERINGINTENT_RANGE_INVALID;
 
             byte[] imageBuf;
             using (MemoryStream ms = new MemoryStream())
@@ -84,7 +84,7 @@ namespace CmdCommon
                 ColorProfile dstProf = new ColorProfile(iccSettings.dstICCProf);
 
                 if (!mimg.TransformColorSpace(srcProf, dstProf))
-                    return -3130;
+                    return (int)ErrorCode.PRINT_C_INICC_APPLY_FAILED;
 
                 // Strip drops embedded profiles and metadata from the converted image before it
                 // goes back to a Bitmap.

@@ -9,10 +9,10 @@ namespace CmdCommon.Command
 
         public override int Check()
         {
-            if (!args.AllowKeys("", "P", "N")) return -3701;
+            if (!args.AllowKeys("", "P", "N")) return (int)ErrorCode.CONTROL_INVALID_KEYS;
             // Exactly one of P or N must be given.
-            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return -3703;
-            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return -3702;
+            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return (int)ErrorCode.CONTROL_PN_CONFLICT;
+            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return (int)ErrorCode.CONTROL_P_INVALID;
             // A host name or address from N is resolved and stored in P, so Execute reads only P.
             if (args["N"].IsExist())
             {
@@ -21,7 +21,7 @@ namespace CmdCommon.Command
                 else if (args["N"].IsHostName())
                     args["P"] = args["N"].ToIPAddress();
                 else
-                    return -3704;
+                    return (int)ErrorCode.CONTROL_N_INVALID;
             }
             return 0;
         }
@@ -55,7 +55,7 @@ namespace CmdCommon.Command
                     opcode = 7;
                     break;
                 default:
-                    return -3701;
+                    return (int)ErrorCode.CONTROL_INVALID_KEYS;
             }
             // Opcode 6 is not reachable from any name. Unknown actions give the same code as
             // unknown keys.

@@ -10,16 +10,16 @@ namespace CmdCommon.Command
 
         public override int Check()
         {
-            if (!args.AllowKeys("", "A", "X", "I", "S")) return -3501;
-            if (!args["A"].IsFileExist()) return -3502;
+            if (!args.AllowKeys("", "A", "X", "I", "S")) return (int)ErrorCode.EXTRACT_INVALID_KEYS;
+            if (!args["A"].IsFileExist()) return (int)ErrorCode.EXTRACT_A_MISSING;
             // At least one output, XML or PNG, is required.
-            if (args["X"].IsNull() && args["I"].IsNull()) return -3503;
+            if (args["X"].IsNull() && args["I"].IsNull()) return (int)ErrorCode.EXTRACT_XI_MISSING;
             // An empty X value means XML goes to standard output.
-            if (args["X"].IsExist() && !args["X"].IsEmptyOrFilePath()) return -3504;
-            if (args["I"].IsExist() && !args["I"].IsFilePath(".png")) return -3505;
+            if (args["X"].IsExist() && !args["X"].IsEmptyOrFilePath()) return (int)ErrorCode.EXTRACT_X_INVALID;
+            if (args["I"].IsExist() && !args["I"].IsFilePath(".png")) return (int)ErrorCode.EXTRACT_I_INVALID;
             // S is eight digits: four for the width and four for the height, for example
             // "12000800" gives 1200 x 800.
-            if (args["I"].IsExist() && args["S"].IsExist() && !args["S"].IsInteger(8)) return -3506;
+            if (args["I"].IsExist() && args["S"].IsExist() && !args["S"].IsInteger(8)) return (int)ErrorCode.EXTRACT_S_INVALID;
             return 0;
         }
 
@@ -50,10 +50,10 @@ namespace CmdCommon.Command
                 if (args["X"].IsEmpty())
                 {
                     if (!Utility.StdoutXML(gtdata))
-                        return -3601;
+                        return (int)ErrorCode.EXTRACT_XML_OUTPUT_FAILED;
                 }
                 else if (!Utility.SaveXML(args["X"].ToFilePath(), gtdata))
-                    return -3601;
+                    return (int)ErrorCode.EXTRACT_XML_OUTPUT_FAILED;
             }
             return 0;
         }

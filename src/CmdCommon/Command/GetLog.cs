@@ -10,10 +10,10 @@ namespace CmdCommon.Command
         #region Check
         public override int Check()
         {
-            if (!args.AllowKeys("", "P", "N", "L")) return -3901;
+            if (!args.AllowKeys("", "P", "N", "L")) return (int)ErrorCode.GETLOG_INVALID_KEYS;
             // Exactly one of P or N must be given. N is then resolved into P for Execute.
-            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return -3904;
-            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return -3902;
+            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return (int)ErrorCode.GETLOG_PN_CONFLICT;
+            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return (int)ErrorCode.GETLOG_P_INVALID;
             if (args["N"].IsExist())
             {
                 if (args["N"].IsIPAddress())
@@ -21,10 +21,10 @@ namespace CmdCommon.Command
                 else if (args["N"].IsHostName())
                     args["P"] = args["N"].ToIPAddress();
                 else
-                    return -3905;
+                    return (int)ErrorCode.GETLOG_N_INVALID;
             }
             // L only needs to be a valid path; the file does not have to exist yet.
-            if (!args["L"].IsFilePath()) return -3903;
+            if (!args["L"].IsFilePath()) return (int)ErrorCode.GETLOG_L_INVALID;
             return 0;
         }
         #endregion

@@ -9,15 +9,15 @@ namespace CmdCommon.Command
 
         public override int Check()
         {
-            if (!args.AllowKeys("", "I", "A", "W", "O")) return -4201;
-            if (!args["I"].IsFileExist()) return -4202;
-            if (!args["A"].IsFileExist()) return -4203;
+            if (!args.AllowKeys("", "I", "A", "W", "O")) return (int)ErrorCode.MERGE_INVALID_KEYS;
+            if (!args["I"].IsFileExist()) return (int)ErrorCode.MERGE_I_MISSING;
+            if (!args["A"].IsFileExist()) return (int)ErrorCode.MERGE_A_MISSING;
             // An empty W fails IsInteger and is rejected, so the empty-string branch in Execute is
             // never reached.
-            if (!args["W"].IsNull() && !args["W"].IsInteger()) return -4205;
+            if (!args["W"].IsNull() && !args["W"].IsInteger()) return (int)ErrorCode.MERGE_W_INVALID;
             // The output extension must be one of the utils TargetExt values and must match its
             // case.
-            if (args["O"].IsNullOrEmpty() || !args["O"].IsFilePath(utils.TargetExt)) return -4204;
+            if (args["O"].IsNullOrEmpty() || !args["O"].IsFilePath(utils.TargetExt)) return (int)ErrorCode.MERGE_O_INVALID;
             return 0;
         }
 

@@ -10,9 +10,9 @@ namespace CmdCommon.Command
         #region Check
         public override int Check()
         {
-            if (!args.AllowKeys("", "P", "N", "D", "S", "M")) return -4601;
-            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return -4607;
-            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return -4602;
+            if (!args.AllowKeys("", "P", "N", "D", "S", "M")) return (int)ErrorCode.NUMBER_INVALID_KEYS;
+            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return (int)ErrorCode.NUMBER_PN_CONFLICT;
+            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return (int)ErrorCode.NUMBER_P_INVALID;
             if (args["N"].IsExist())
             {
                 if (args["N"].IsIPAddress())
@@ -20,15 +20,15 @@ namespace CmdCommon.Command
                 else if (args["N"].IsHostName())
                     args["P"] = args["N"].ToIPAddress();
                 else
-                    return -4608;
+                    return (int)ErrorCode.NUMBER_N_INVALID;
             }
             // At least one of D, S or M is required.
-            if (args["D"].IsNull() && args["S"].IsNull() && args["M"].IsNull()) return -4603;
+            if (args["D"].IsNull() && args["S"].IsNull() && args["M"].IsNull()) return (int)ErrorCode.NUMBER_DSM_MISSING;
             // An empty value is allowed here and reaches GetNumber as an empty string, while a
             // missing option reaches it as null.
-            if (args["D"].IsExist() && !args["D"].IsEmptyOrFilePath()) return -4604;
-            if (args["S"].IsExist() && !args["S"].IsEmptyOrFilePath()) return -4605;
-            if (args["M"].IsExist() && !args["M"].IsEmptyOrFilePath()) return -4606;
+            if (args["D"].IsExist() && !args["D"].IsEmptyOrFilePath()) return (int)ErrorCode.NUMBER_D_INVALID;
+            if (args["S"].IsExist() && !args["S"].IsEmptyOrFilePath()) return (int)ErrorCode.NUMBER_S_INVALID;
+            if (args["M"].IsExist() && !args["M"].IsEmptyOrFilePath()) return (int)ErrorCode.NUMBER_M_INVALID;
             return 0;
         }
         #endregion

@@ -9,15 +9,15 @@ namespace CmdCommon.Command
 
         public override int Check()
         {
-            if (!args.AllowKeys("", "L", "P", "O", "M", "S", "E")) return -4101;
-            if (!args["L"].IsFileExist()) return -4102;
+            if (!args.AllowKeys("", "L", "P", "O", "M", "S", "E")) return (int)ErrorCode.PICKLOG_INVALID_KEYS;
+            if (!args["L"].IsFileExist()) return (int)ErrorCode.PICKLOG_L_MISSING;
             // At least one output file, P, O or M, is required.
-            if (args["P"].IsNull() && args["O"].IsNull() && args["M"].IsNull()) return -4103;
-            if (args["P"].IsExist() && !args["P"].IsFilePath()) return -4104;
-            if (args["O"].IsExist() && !args["O"].IsFilePath()) return -4105;
-            if (args["M"].IsExist() && !args["M"].IsFilePath()) return -4106;
-            if (args["S"].IsExist() && !args["S"].IsTime()) return -4107;
-            if (args["E"].IsExist() && !args["E"].IsTime()) return -4108;
+            if (args["P"].IsNull() && args["O"].IsNull() && args["M"].IsNull()) return (int)ErrorCode.PICKLOG_POM_MISSING;
+            if (args["P"].IsExist() && !args["P"].IsFilePath()) return (int)ErrorCode.PICKLOG_P_INVALID;
+            if (args["O"].IsExist() && !args["O"].IsFilePath()) return (int)ErrorCode.PICKLOG_O_INVALID;
+            if (args["M"].IsExist() && !args["M"].IsFilePath()) return (int)ErrorCode.PICKLOG_M_INVALID;
+            if (args["S"].IsExist() && !args["S"].IsTime()) return (int)ErrorCode.PICKLOG_S_INVALID;
+            if (args["E"].IsExist() && !args["E"].IsTime()) return (int)ErrorCode.PICKLOG_E_INVALID;
             return 0;
         }
 

@@ -12,24 +12,24 @@ namespace CmdCommon.Command
         #region Check
         public override int Check()
         {
-            if (!args.AllowKeys("", "X", "I", "P", "N", "A", "L", "O", "S", "R", "D", "W", "C")) return -3101;
-            if (!args["X"].IsFileExist()) return -3102;
-            if (!args["I"].IsFileExist()) return -3103;
+            if (!args.AllowKeys("", "X", "I", "P", "N", "A", "L", "O", "S", "R", "D", "W", "C")) return (int)ErrorCode.PRINT_INVALID_KEYS;
+            if (!args["X"].IsFileExist()) return (int)ErrorCode.PRINT_X_MISSING;
+            if (!args["I"].IsFileExist()) return (int)ErrorCode.PRINT_IMAGE_MISSING;
             // Exactly one of P, N or A must be given.
-            if ((args["P"].IsExist() ? 1 : 0) + (args["N"].IsExist() ? 1 : 0) + (args["A"].IsExist() ? 1 : 0) != 1) return -3104;
-            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return -3105;
-            if (args["A"].IsExist() && !args["A"].IsFilePath(utils.TargetExt)) return -3106;
+            if ((args["P"].IsExist() ? 1 : 0) + (args["N"].IsExist() ? 1 : 0) + (args["A"].IsExist() ? 1 : 0) != 1) return (int)ErrorCode.PRINT_PN_CONFLICT_OR_MISSING;
+            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return (int)ErrorCode.PRINT_P_INVALID;
+            if (args["A"].IsExist() && !args["A"].IsFilePath(utils.TargetExt)) return (int)ErrorCode.PRINT_A_INVALID;
             // L places the image by its top-left corner, O by its centre: only one of them.
-            if (args["L"].IsExist() && args["O"].IsExist()) return -3116;
-            if (args["L"].IsExist() && !args["L"].IsInteger(8)) return -3107;
-            if (args["O"].IsExist() && !args["O"].IsPoint()) return -3117;
-            if (args["S"].IsExist() && args["R"].IsExist()) return -3108;
-            if (args["S"].IsExist() && !args["S"].IsInteger(8)) return -3109;
-            if (args["R"].IsExist() && !args["R"].IsInteger(4)) return -3110;
-            if (args["D"].IsExist() && !args["D"].IsIntegerInRange(-360, 360)) return -3112;
-            if (args["W"].IsExist() && !args["W"].IsBoolean()) return -3111;
+            if (args["L"].IsExist() && args["O"].IsExist()) return (int)ErrorCode.PRINT_LO_CONFLICT;
+            if (args["L"].IsExist() && !args["L"].IsInteger(8)) return (int)ErrorCode.PRINT_L_INVALID;
+            if (args["O"].IsExist() && !args["O"].IsPoint()) return (int)ErrorCode.PRINT_O_INVALID;
+            if (args["S"].IsExist() && args["R"].IsExist()) return (int)ErrorCode.PRINT_SR_CONFLICT;
+            if (args["S"].IsExist() && !args["S"].IsInteger(8)) return (int)ErrorCode.PRINT_S_INVALID;
+            if (args["R"].IsExist() && !args["R"].IsInteger(4)) return (int)ErrorCode.PRINT_R_INVALID;
+            if (args["D"].IsExist() && !args["D"].IsIntegerInRange(-360, 360)) return (int)ErrorCode.PRINT_D_INVALID;
+            if (args["W"].IsExist() && !args["W"].IsBoolean()) return (int)ErrorCode.PRINT_W_INVALID;
             // C and D print a changed bitmap, and PrintBitmap has no white switch.
-            if (args["W"].IsExist() && (args["C"].IsExist() || args["D"].IsExist())) return -3115;
+            if (args["W"].IsExist() && (args["C"].IsExist() || args["D"].IsExist())) return (int)ErrorCode.PRINT_OPTION_CONFLICT;
             if (args["N"].IsExist())
             {
                 if (args["N"].IsIPAddress())
@@ -37,9 +37,9 @@ namespace CmdCommon.Command
                 else if (args["N"].IsHostName())
                     args["P"] = args["N"].ToIPAddress();
                 else
-                    return -3118;
+                    return (int)ErrorCode.PRINT_N_INVALID;
             }
-            if (args["C"].IsExist() && !args["C"].IsFileExist()) return -3119;
+            if (args["C"].IsExist() && !args["C"].IsFileExist()) return (int)ErrorCode.PRINT_C_MISSING;
             return 0;
         }
         #endregion
@@ -47,7 +47,7 @@ namespace CmdCommon.Command
         public override int Execute()
         {
             var option = new GTOPTION(0);
-            if (!Utility.LoadXML(args["X"].ToFilePath(), ref option)) return -3201;
+            if (!Utility.LoadXML(args["X"].ToFilePath(), ref option)) return (int)ErrorCode.PRINT_X_LOADXML_FAILED;
             Bitmap image;
             try
             {
@@ -55,7 +55,7 @@ namespace CmdCommon.Command
             }
             catch
             {
-                return -3202;
+                return (int)ErrorCode.PRINT_IMAGE_LOAD_FAILED;
             }
             if (args["C"].IsExist())
             {

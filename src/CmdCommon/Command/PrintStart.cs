@@ -9,9 +9,9 @@ namespace CmdCommon.Command
 
         public override int Check()
         {
-            if (!args.AllowKeys("", "P", "N", "K")) return -4501;
-            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return -4504;
-            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return -4502;
+            if (!args.AllowKeys("", "P", "N", "K")) return (int)ErrorCode.PRINTSTART_INVALID_KEYS;
+            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return (int)ErrorCode.PRINTSTART_PN_CONFLICT;
+            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return (int)ErrorCode.PRINTSTART_P_INVALID;
             if (args["N"].IsExist())
             {
                 if (args["N"].IsIPAddress())
@@ -19,9 +19,9 @@ namespace CmdCommon.Command
                 else if (args["N"].IsHostName())
                     args["P"] = args["N"].ToIPAddress();
                 else
-                    return -4505;
+                    return (int)ErrorCode.PRINTSTART_N_INVALID;
             }
-            if (args["K"].IsExist() && !args["K"].IsInteger()) return -4503;
+            if (args["K"].IsExist() && !args["K"].IsInteger()) return (int)ErrorCode.PRINTSTART_K_INVALID;
             return 0;
         }
 

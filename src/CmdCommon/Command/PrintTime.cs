@@ -9,10 +9,10 @@ namespace CmdCommon.Command
 
         public override int Check()
         {
-            if (!args.AllowKeys("", "A", "T")) return -4901;
-            if (!args["A"].IsFileExist(utils.TargetExt)) return -4902;
-            if (args["T"].IsNull()) return -4903;
-            if (!args["T"].IsFilePath()) return -4904;
+            if (!args.AllowKeys("", "A", "T")) return (int)ErrorCode.PRINTTIME_INVALID_KEYS;
+            if (!args["A"].IsFileExist(utils.TargetExt)) return (int)ErrorCode.PRINTTIME_A_MISSING;
+            if (args["T"].IsNull()) return (int)ErrorCode.PRINTTIME_T_MISSING;
+            if (!args["T"].IsFilePath()) return (int)ErrorCode.PRINTTIME_T_INVALID;
             return 0;
         }
 
@@ -22,7 +22,7 @@ namespace CmdCommon.Command
             var timePath = args["T"].ToFilePath();
             if (GTApi.PrintTime(dataPath, timePath) < 0)
             {
-                return -4905;
+                return (int)ErrorCode.PRINTTIME_EXEC_FAILED;
             }
             return 0;
         }

@@ -9,9 +9,9 @@ namespace CmdCommon.Command
 
         public override int Check()
         {
-            if (!args.AllowKeys("", "A", "P", "N", "D")) return -3301;
-            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return -3305;
-            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return -3302;
+            if (!args.AllowKeys("", "A", "P", "N", "D")) return (int)ErrorCode.SEND_INVALID_KEYS;
+            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return (int)ErrorCode.SEND_PN_CONFLICT;
+            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return (int)ErrorCode.SEND_P_INVALID;
             if (args["N"].IsExist())
             {
                 if (args["N"].IsIPAddress())
@@ -19,10 +19,10 @@ namespace CmdCommon.Command
                 else if (args["N"].IsHostName())
                     args["P"] = args["N"].ToIPAddress();
                 else
-                    return -3306;
+                    return (int)ErrorCode.SEND_N_INVALID;
             }
-            if (!args["A"].IsFileExist(utils.TargetExt)) return -3303;
-            if (args["D"].IsExist() && !args["D"].IsBoolean()) return -3304;
+            if (!args["A"].IsFileExist(utils.TargetExt)) return (int)ErrorCode.SEND_A_MISSING;
+            if (args["D"].IsExist() && !args["D"].IsBoolean()) return (int)ErrorCode.SEND_D_INVALID;
             return 0;
         }
 

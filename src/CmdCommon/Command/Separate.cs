@@ -9,10 +9,10 @@ namespace CmdCommon.Command
 
         public override int Check()
         {
-            if (!args.AllowKeys("", "I", "W", "C")) return -4401;
-            if (!args["I"].IsFileExist(utils.TargetExt)) return -4402;
-            if (!args["W"].IsFilePath(utils.TargetExt)) return -4403;
-            if (!args["C"].IsFilePath(utils.TargetExt)) return -4404;
+            if (!args.AllowKeys("", "I", "W", "C")) return (int)ErrorCode.SEPARATE_INVALID_KEYS;
+            if (!args["I"].IsFileExist(utils.TargetExt)) return (int)ErrorCode.SEPARATE_I_MISSING;
+            if (!args["W"].IsFilePath(utils.TargetExt)) return (int)ErrorCode.SEPARATE_W_INVALID;
+            if (!args["C"].IsFilePath(utils.TargetExt)) return (int)ErrorCode.SEPARATE_C_INVALID;
             return 0;
         }
 

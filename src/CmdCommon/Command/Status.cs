@@ -10,9 +10,9 @@ namespace CmdCommon.Command
         #region Check
         public override int Check()
         {
-            if (!args.AllowKeys("", "P", "N", "S", "O", "M")) return -4301;
-            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return -4307;
-            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return -4302;
+            if (!args.AllowKeys("", "P", "N", "S", "O", "M")) return (int)ErrorCode.STATUS_INVALID_KEYS;
+            if (!(args["P"].IsExist() ^ args["N"].IsExist())) return (int)ErrorCode.STATUS_PN_CONFLICT;
+            if (args["P"].IsExist() && !args["P"].IsPrinter() && !args["P"].IsIPAddress()) return (int)ErrorCode.STATUS_P_INVALID;
             if (args["N"].IsExist())
             {
                 if (args["N"].IsIPAddress())
@@ -20,13 +20,13 @@ namespace CmdCommon.Command
                 else if (args["N"].IsHostName())
                     args["P"] = args["N"].ToIPAddress();
                 else
-                    return -4308;
+                    return (int)ErrorCode.STATUS_N_INVALID;
             }
             // At least one of S, O or M is required; an empty one goes to standard output.
-            if (args["S"].IsNull() && args["O"].IsNull() && args["M"].IsNull()) return -4303;
-            if (args["S"].IsExist() && !args["S"].IsEmptyOrFilePath()) return -4304;
-            if (args["O"].IsExist() && !args["O"].IsEmptyOrFilePath()) return -4305;
-            if (args["M"].IsExist() && !args["M"].IsEmptyOrFilePath()) return -4306;
+            if (args["S"].IsNull() && args["O"].IsNull() && args["M"].IsNull()) return (int)ErrorCode.STATUS_SOM_MISSING;
+            if (args["S"].IsExist() && !args["S"].IsEmptyOrFilePath()) return (int)ErrorCode.STATUS_S_INVALID;
+            if (args["O"].IsExist() && !args["O"].IsEmptyOrFilePath()) return (int)ErrorCode.STATUS_O_INVALID;
+            if (args["M"].IsExist() && !args["M"].IsEmptyOrFilePath()) return (int)ErrorCode.STATUS_M_INVALID;
             return 0;
         }
         #endregion
