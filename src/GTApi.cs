@@ -15,14 +15,14 @@ public struct GTDATA
 	/// With the struct's default ANSI charset, ByValTStr reserves SizeConst bytes inline, including
 	/// the terminator. A longer job name is truncated to 127 characters.
 	/// </summary>
-	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = JobNameLen)]
 	public string szJobName;
 
-	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)]
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = DateTimeLen)]
 	public string szDateTime;
 
 	public byte byPrintMethod;
-	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = PlatenSizeLen)]
 	public string szPlatenSize;
 
 	public byte byInk;
@@ -76,7 +76,7 @@ public struct GTDATA
 	public int uiCopies;
 
 	/// <summary>
-	/// JobNameLen, PlatenSizeLen and DateTimeLen must stay equal to the SizeConst values above.
+	/// The sizes of the fixed-length strings here and in GTOPTION, terminator included.
 	/// </summary>
 	public const int FileNameLen = 260;
 	public const int JobNameLen = 128;
@@ -413,8 +413,7 @@ internal class GTApi
 	public static int ProcessImage_RGBA(IntPtr hHandle, Size szBits, byte[] pBits, int iY)
 	{
 		// This overload always turns white conversion off.
-		bool bWhiteConv = false;
-		return GTApi.ProcessImage_RGBA(hHandle, szBits, pBits, iY, bWhiteConv);
+		return GTApi.ProcessImage_RGBA(hHandle, szBits, pBits, iY, bWhiteConv: false);
 	}
 
 	public static int PrintBitmap(string szPrinter, GTOPTION Option, Rectangle rcImage, Bitmap bitmap)
@@ -448,8 +447,7 @@ internal class GTApi
 
 	public static int PrintFile(string szPrinter, GTOPTION Option, Rectangle rcImage, string szFile)
 	{
-		bool bWhite = false;
-		return PrintFile(szPrinter, Option, rcImage, szFile, bWhite);
+		return PrintFile(szPrinter, Option, rcImage, szFile, bWhite: false);
 	}
 	public static int PrintFile(string szPrinter, GTOPTION Option, Rectangle rcImage, string szFile, bool bWhite)
 	{
@@ -472,8 +470,7 @@ internal class GTApi
 	public static int PrintData(string szPrinter, string szArpFile)
 	{
 		// A null job name is marshalled as a null pointer.
-		string szJobName = null;
-		return PrintData(szPrinter, szArpFile, szJobName);
+		return PrintData(szPrinter, szArpFile, szJobName: null);
 	}
 
 }
