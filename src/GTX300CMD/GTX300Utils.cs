@@ -5,7 +5,7 @@ namespace GTX300CMD
 {
     using CmdCommon;
 
-    internal class GTX300Utils() : PrinterUtilsBase()
+    internal class GTX300Utils : PrinterUtilsBase
     {
         public override string DummyDriver => _dummyDriver;
 

@@ -27,7 +27,7 @@ namespace CmdCommon.Command
         {
             var filePath = args["A"].ToFilePath();
             var gtdata = new GTDATA(0);
-            var outPath = null as string;
+            string outPath = null;
             // An empty size is passed through when S is not given.
             var outSize = Size.Empty;
             if (args["I"].IsExist())
